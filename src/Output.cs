@@ -243,8 +243,8 @@ namespace Excelエビデンスくん
                             var imageOrgName = string.Format("{0}_org.png", no);
                             var imagePath = string.Format("{0}{1}", workPath, imageName);
                             var imageOrgPath = string.Format("{0}{1}", workPath, imageOrgName);
-                            File.Copy(imagePath, saveImgPath + "\\" + Path.GetFileName(imagePath));
-                            File.Copy(imageOrgPath, saveImgPath + "\\" + Path.GetFileName(imageOrgPath));
+                            File.Copy(imagePath, Path.Combine(saveImgPath, Path.GetFileName(imagePath)));
+                            File.Copy(imageOrgPath, Path.Combine(saveImgPath, Path.GetFileName(imageOrgPath)));
                             sb.Append("<td class=\"image\">"
                                  + string.Format("<img src=\"Image/{0}\">", imageName)
                                  + string.Format("<img class=\"imageOrg\" src=\"Image/{0}\">", imageOrgName)
