@@ -255,15 +255,15 @@ namespace Excelエビデンスくん
                             sb.Append("<td class=\"memo\">").Append(memo).Append("</td>");
                             break;
                         case 3:
-                            var clickPositionX = ((DataGridViewTextBoxCell)cell).Value.ToString();
+                            var clickPositionX = ((DataGridViewTextBoxCell)cell).Value.ConvertNullToSpace();
                             sb.Append("<td class=\"clickX\">").Append(clickPositionX).Append("</td>");
                             break;
                         case 4:
-                            var clickPositionY = ((DataGridViewTextBoxCell)cell).Value.ToString();
+                            var clickPositionY = ((DataGridViewTextBoxCell)cell).Value.ConvertNullToSpace();
                             sb.Append("<td class=\"clickY\">").Append(clickPositionY).Append("</td>");
                             break;
                         case 5:
-                            var clickType = ((DataGridViewTextBoxCell)cell).Value.ToString();
+                            var clickType = ((DataGridViewTextBoxCell)cell).Value.ConvertNullToSpace();
                             sb.Append("<td class=\"clickType\">").Append(clickType).Append("</td>");
                             break;
                         case 6:

@@ -88,6 +88,9 @@ namespace Excelエビデンスくん.Tests
             var path = CreateOutputFolder();
             using (var frm = CreateForm())
             {
+                // 2行目はクリック位置Xと操作区分が空
+                frm.DgvList.Rows[1].Cells[3].Value = null;
+                frm.DgvList.Rows[1].Cells[5].Value = null;
                 Assert.True(new Output().OutputHtml(frm, Path.Combine(baseDir, Const.template, "template.html"),
                     Path.Combine(path, "index.html"), Path.Combine(path, "Image")));
             }
@@ -95,6 +98,7 @@ namespace Excelエビデンスくん.Tests
             var html = File.ReadAllText(Path.Combine(path, "index.html"));
             Assert.Contains("<td class=\"memo\">メモ1</td>", html);
             Assert.Contains("<td class=\"exePath\">/usr/bin/app2</td>", html);
+            Assert.Contains("<td class=\"clickX\"></td><td class=\"clickY\">40</td><td class=\"clickType\"></td>", html);
             Assert.Contains("<img src=\"Image/2.png\">", html);
             Assert.Equal(new[] { "1.png", "1_org.png", "2.png", "2_org.png" },
                 Directory.GetFiles(Path.Combine(path, "Image")).Select(Path.GetFileName).OrderBy(name => name, StringComparer.Ordinal));
