@@ -48,10 +48,10 @@ namespace Excelエビデンスくん
 
                         var newSheet = (Worksheet)book.Sheets.Add();
                         newSheet.Name = "出力情報";
-                        newSheet.Range("A1").Value = "Excelエビデンスくん";
+                        newSheet.Range("A1").Value = Const.PROGRAM_NAME;
                         newSheet.Range("A2").Value = "出力日";
                         newSheet.Range("B1").ColumnWidth = 20;
-                        newSheet.Range("B2").Value = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+                        newSheet.Range("B2").Value = DateTime.Now.ToString(Const.DATETIME_FORMAT);
                         newSheet.Range("A3").Value = "バージョン";
                         var version = Assembly.GetExecutingAssembly().GetName().Version;
                         newSheet.Range("B3").Value = string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
