@@ -36,7 +36,7 @@ namespace Excelエビデンスくん
             for (int retryCount = 0; retryCount < 3; retryCount++)
             {
                 if (result) { break; }
-                if (retryCount > 0) { Thread.Sleep((2) * 1000); }
+                if (retryCount > 0) { Thread.Sleep(2 * 1000); }
                 using (var app = new Application())
                 {
                     try
@@ -122,20 +122,20 @@ namespace Excelエビデンスくん
                             pictureShape.Name = "画面キャプチャ_" + no;
 
                             //セルサイズ比
-                            var hikakuWidh = (double)pictureRange.Width / pictureWidth;
+                            var hikakuWidth = (double)pictureRange.Width / pictureWidth;
                             var hikakuHeight = (double)pictureRange.Height / pictureHeight;
-                            if (hikakuWidh < 1 || hikakuHeight < 1)
+                            if (hikakuWidth < 1 || hikakuHeight < 1)
                             {
                                 //大きすぎる場合、より小さい比率に合わせる
-                                var ex = Math.Min(hikakuWidh, hikakuHeight);
+                                var ex = Math.Min(hikakuWidth, hikakuHeight);
                                 //ただし、Xが横幅または縦幅と比率を合わせる場合に限る
-                                if (hikakuWidh < 1 || Math.Abs(hikakuWidh - hikakuHeight) < 1)
+                                if (hikakuWidth < 1 || Math.Abs(hikakuWidth - hikakuHeight) < 1)
                                 {
                                     pictureWidth = (float)(pictureWidth * ex);
                                     clickPositionX = (float)(clickPositionX * ex) - 10;
                                 }
                                 //ただし、Yが横幅または縦幅と比率を合わせる場合に限る
-                                if (hikakuHeight < 1 || Math.Abs(hikakuWidh - hikakuHeight) < 1)
+                                if (hikakuHeight < 1 || Math.Abs(hikakuWidth - hikakuHeight) < 1)
                                 {
                                     pictureHeight = (float)(pictureHeight * ex);
                                     clickPositionY = (float)(clickPositionY * ex) - 10;
