@@ -7,7 +7,7 @@ namespace Excelエビデンスくん
     {
         public string GetColumnName(int index)
         {
-            string name = $"";
+            string name = "";
             var column = index;
             while (true)
             {
@@ -24,8 +24,8 @@ namespace Excelエビデンスくん
         /// </summary>
         /// <param name="workSheet"></param>
         /// <param name="copyRowAddress"></param>
-        /// <param name="pasteRowAddres"></param>
-        public void CopyRow(Worksheet workSheet, string copyRowAddress, string pasteRowAddres)
+        /// <param name="pasteRowAddress"></param>
+        public void CopyRow(Worksheet workSheet, string copyRowAddress, string pasteRowAddress)
         {
             // コピー対象
             workSheet.Select();
@@ -33,7 +33,7 @@ namespace Excelエビデンスくん
 
             // 貼り付け先
             workSheet.Select();
-            workSheet.Rows[pasteRowAddres].Select();
+            workSheet.Rows[pasteRowAddress].Select();
             workSheet.Paste();
         }
 
