@@ -16,7 +16,7 @@ namespace Excelエビデンスくん
         /// <returns></returns>
         public static string ConvertIntToConstName(int value, Type t)
         {
-            var one = t.GetFields().Where(x => x.FieldType == typeof(Int32) && int.Parse(x.GetValue(x).ToString()) == value)
+            var one = t.GetFields().Where(x => x.FieldType == typeof(Int32) && (int)x.GetValue(null) == value)
                                    .FirstOrDefault();
             if (one == null) { return $"対象の定数無し({value})"; }
             return $"{one.Name}({value})";
